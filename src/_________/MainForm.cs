@@ -16,7 +16,7 @@ namespace RalviTix {
 		CustomForm customForm;
 		AboutForm aboutForm;
 
-		string postUrl = "https://screenshots.example/api/v1/image";
+		string postUrl = System.Configuration.ConfigurationManager.AppSettings["postUrl"];
 		string fileName = "Снимок экрана.png";
 
 		[StructLayout(LayoutKind.Sequential)]
