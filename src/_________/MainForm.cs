@@ -104,6 +104,7 @@ namespace RalviTix {
 			this.keyboard.Unhook(Keys.Snapshot, GlobalHotkeys.ModifierKeys.Alt);
 			this.keyboard.Unhook(Keys.Snapshot, GlobalHotkeys.ModifierKeys.Shift);
 			this.keyboard.Unhook(Keys.Snapshot, GlobalHotkeys.ModifierKeys.None);
+			this.trayIcon.Dispose();
 		}
 
 		private void mnuClose_Click(object sender, EventArgs e) {
