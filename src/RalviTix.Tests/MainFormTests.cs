@@ -162,11 +162,14 @@ namespace RalviTix.Tests {
 		}
 
 		[Test]
-		public void ClosingHidesButExitEndsAndUnhooks() {
+		public void ClosingHidesButShutdownAndExitEndAndUnhook() {
 			this.Click("mnuShow");
 			this.form.Close();
 			Assert.IsFalse(this.form.Visible);
 			Assert.IsFalse(this.form.IsDisposed);
+			var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+			typeof(Form).GetMethod("OnFormClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this.form, new object[] { shutdown });
+			Assert.IsFalse(shutdown.Cancel);
 			var keyboard = this.Field<KeyboardHook>("keyboard");
 			this.Click("mnuClose");
 			Assert.IsTrue(this.form.IsDisposed);

@@ -374,7 +374,7 @@ namespace RalviTix {
 		}
 
 		private void MainForm_FormClosing(object sender, FormClosingEventArgs e) {
-			if (this.DialogResult != DialogResult.Cancel) {
+			if (this.DialogResult != DialogResult.Cancel && e.CloseReason != CloseReason.WindowsShutDown) {
 				if (this.Visible) {
 					this.Hide();
 				}
