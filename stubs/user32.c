@@ -62,6 +62,16 @@ static Display *open_display(void) {
 	return display;
 }
 
+/* A key that another program holds (a window manager's Print binding) fails to grab:
+ * the error is taken here, not by Mono's handler on the event thread, which would keep
+ * the process from exiting, and RegisterHotKey answers 0 as Windows does. */
+static int grab_failed;
+
+static int on_grab_error(Display *dpy, XErrorEvent *error) {
+	grab_failed = 1;
+	return 0;
+}
+
 int RegisterHotKey(Window hwnd, int id, unsigned modifiers, unsigned vk) {
 	Display *dpy = open_display();
 	unsigned mods = (modifiers & 1 ? Mod1Mask : 0) | (modifiers & 2 ? ControlMask : 0)
@@ -75,10 +85,15 @@ int RegisterHotKey(Window hwnd, int id, unsigned modifiers, unsigned vk) {
 		}
 	}
 	if (count < MAX_HOTKEYS && keycode) {
-		hotkeys[count++] = (struct hotkey) { hwnd, id, mods, keycode, (long)(modifiers | vk << 16) };
+		XErrorHandler previous = XSetErrorHandler(on_grab_error);
+		grab_failed = 0;
 		XGrabKey(dpy, keycode, mods, DefaultRootWindow(dpy), False, GrabModeAsync, GrabModeAsync);
-		XFlush(dpy);
-		ok = 1;
+		XSync(dpy, False);
+		XSetErrorHandler(previous);
+		if (!grab_failed) {
+			hotkeys[count++] = (struct hotkey) { hwnd, id, mods, keycode, (long)(modifiers | vk << 16) };
+			ok = 1;
+		}
 	}
 done:
 	pthread_mutex_unlock(&lock);
