@@ -4,7 +4,7 @@
 # unless PORT is set), building whatever is missing first.
 set -e
 stubs=$(cd "$(dirname "$0")" && pwd)
-app="$stubs/../src/_________"
+app="$stubs/../src/RalviTix"
 exe="$app/bin/Debug/RalviTix.exe"
 [ -f "$exe" ] || xbuild /nologo /verbosity:quiet "$app/RalviTix.csproj"
 [ -f "$stubs/libuser32.so" ] || gcc -shared -fPIC -o "$stubs/libuser32.so" "$stubs/user32.c" -lX11 -lpthread
