@@ -66,8 +66,7 @@ namespace RalviTix {
 		}
 
 		private void keyboard_KeyPressed(object sender, KeyPressedEventArgs e) {
-			Image hadImage = Clipboard.GetImage();
-			this.picClipboard.Image = hadImage;
+			this.picClipboard.Image = Clipboard.GetImage();
 			this.SetFormVisible(false);
 			System.Threading.Thread.Sleep(300);
 			Rectangle bounds = new Rectangle();
@@ -301,17 +300,15 @@ namespace RalviTix {
 					request.BeginGetResponse((IAsyncResult a) => {
 						try {
 							var response = request.EndGetResponse(a);
-							using (var reader = new StreamReader(response.GetResponseStream())) {
-								using (var input = new StreamReader(response.GetResponseStream())) {
-									using (var rd = XmlReader.Create(input)) {
-										rd.Read();
-										rd.ReadToFollowing("url");
-										this.SetLinkText(rd.ReadString());
-										rd.ReadEndElement();
-										if (this.txtLink.Text.Length > 1) {
-											this.SetLinkTextToClipboard();
-											this.SetButtonEnabled(false, "Ссылка скопирована в буфер");
-										}
+							using (var input = new StreamReader(response.GetResponseStream())) {
+								using (var rd = XmlReader.Create(input)) {
+									rd.Read();
+									rd.ReadToFollowing("url");
+									this.SetLinkText(rd.ReadString());
+									rd.ReadEndElement();
+									if (this.txtLink.Text.Length > 1) {
+										this.SetLinkTextToClipboard();
+										this.SetButtonEnabled(false, "Ссылка скопирована в буфер");
 									}
 								}
 							}
